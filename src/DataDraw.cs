@@ -904,6 +904,12 @@ namespace LittleKingdom
             DS.draw(batch, DS.ILogo[0], Vector2.Zero);
         }
 
+        internal void drawAndreil(SpriteBatch batch)
+        {
+            DS.setRectangle(DS.ILogo[1]);
+            DS.draw(batch, DS.ILogo[1], Vector2.Zero);
+        }
+
         internal void drawBuyScreen(SpriteBatch batch )
         {
                 Vector2 position;
