@@ -289,7 +289,7 @@ namespace LittleKingdom
         {
             if (deco[pos.X, pos.Y] < 4)
             {
-                ground[pos.X, pos.Y] = 2;
+                ground[pos.X, pos.Y] = 4;
                 deco[pos.X, pos.Y] = 0;
             }
         }
