@@ -144,13 +144,19 @@ namespace LittleKingdom.Tests
             MenuPress(0, Buttons.A);
         }
 
-        // map selection, that map, A, then Start: player 0 plays it
-        protected void StartGame(int map)
+        // map selection, that map, A: player 0 joins the setup (the editor for map 2)
+        protected void ChooseMap(int map)
         {
             StartMenu();
             M.setPage(3);
             M.moveCurseurY(map);
             MenuPress(0, Buttons.A);
+        }
+
+        // then Start: player 0 plays it
+        protected void StartGame(int map)
+        {
+            ChooseMap(map);
             MenuPress(0, Buttons.Start);
         }
     }

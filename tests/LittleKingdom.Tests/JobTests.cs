@@ -165,10 +165,7 @@ namespace LittleKingdom.Tests
         [Fact]
         public void Setup_PlayersJoinChooseAIAndTeamsThenStart()
         {
-            StartMenu();
-            M.setPage(3);
-            M.moveCurseurY(3);
-            MenuPress(0, Buttons.A);
+            ChooseMap(3);
             Assert.Equal(2, M.getPage());
             Assert.True(D.isPlaying(0));
 
@@ -205,10 +202,7 @@ namespace LittleKingdom.Tests
         [Fact]
         public void Editor_PaintsGroundAndDecoAndPlacesHQs()
         {
-            StartMenu();
-            M.setPage(3);
-            M.moveCurseurY(2);
-            MenuPress(0, Buttons.A);
+            ChooseMap(2);
             Assert.Equal(7, M.getPage());
             for (int i = 0; i < 8; i++)
             {
@@ -242,10 +236,7 @@ namespace LittleKingdom.Tests
         [Fact]
         public void EditorWater_RefusesATowerAsTheSeaDoes()
         {
-            StartMenu();
-            M.setPage(3);
-            M.moveCurseurY(2);
-            MenuPress(0, Buttons.A);
+            ChooseMap(2);
             Point cell = new Point(6, 5);
             D.setCursor(0, new Point(cell.X * G.caseSize.X, cell.Y * G.caseSize.Y));
             MenuPress(0, Buttons.RightShoulder);
@@ -411,10 +402,7 @@ namespace LittleKingdom.Tests
         [Fact]
         public void End_VictoryAndDefeatThenBReturnsToMenuAndSaves()
         {
-            StartMenu();
-            M.setPage(3);
-            M.moveCurseurY(2);
-            MenuPress(0, Buttons.A);
+            ChooseMap(2);
             for (int camp = 1; camp < 4; camp++)
             {
                 D.setHQ(City.getPos(camp));
