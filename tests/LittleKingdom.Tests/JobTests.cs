@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
@@ -75,6 +76,8 @@ namespace LittleKingdom.Tests
         [Fact]
         public void Options_AreSavedAndComeBackAtTheNextStart()
         {
+            // a new user: the data folder is not there yet
+            Directory.Delete(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), true);
             StartMenu();
             M.setPage(4);
             MenuPress(0, Buttons.A);
@@ -86,6 +89,7 @@ namespace LittleKingdom.Tests
             Shot();
             MenuPress(0, Buttons.B);
             Assert.True(File.Exists(F.SaveFile));
+            Assert.False(Directory.Exists("Little Kingdom"));
             Assert.Equal(0, M.getPage());
 
             NewStart();
