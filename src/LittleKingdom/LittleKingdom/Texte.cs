@@ -27,6 +27,7 @@ namespace LittleKingdom
         {
             loadDialogue();
             dialNb = 0;
+            clayTower = woodTower = stoneTower = sawmill = mill = carrier = market = building = false;
         }
 
         public void loadDialogue()
