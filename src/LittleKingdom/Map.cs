@@ -462,24 +462,24 @@ namespace LittleKingdom
         }
         internal void setCamp(Point pos, int camp)
         {
-            int playerTest = this.camp[pos.X, pos.Y];
-            if(playerTest != camp)
+            int oldCamp = this.camp[pos.X, pos.Y];
+            if(oldCamp != camp)
             {
-                if(playerTest == -1)
+                if(oldCamp == -1)
                 {
                     this.camp[pos.X, pos.Y] = camp;
                     D.addBuilding(pos);
                     D.getCity().addGround(camp);
                 }
                 else if(camp == -1){
-                    D.removeBuilding(playerTest, pos);
-                    D.getCity().deleteGround(playerTest);
+                    D.removeBuilding(oldCamp, pos);
+                    D.getCity().deleteGround(oldCamp);
                     this.camp[pos.X, pos.Y] = camp;
                 }
-                else if(playerTest != camp)
+                else if(oldCamp != camp)
                 {
-                    D.removeBuilding(playerTest, pos);
-                    D.getCity().deleteGround(playerTest);
+                    D.removeBuilding(oldCamp, pos);
+                    D.getCity().deleteGround(oldCamp);
                     this.camp[pos.X, pos.Y] = camp;
                     D.addBuilding(pos);
                     D.getCity().addGround(camp);
