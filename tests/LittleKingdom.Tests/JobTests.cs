@@ -346,7 +346,7 @@ namespace LittleKingdom.Tests
         public void AI_BuildsAndTradesByLevel()
         {
             StartGame(10);
-            for (int camp = 1; camp < 6; camp++)
+            for (int camp = 0; camp < 6; camp++)
             {
                 City.setRessources(camp, 0, 100000);
             }
@@ -359,7 +359,7 @@ namespace LittleKingdom.Tests
             Assert.NotEqual(0, City.getTrade(5, 0));
             Assert.NotEqual(0, City.getTrade(3, 0));
             Assert.Equal(0, City.getTrade(1, 0));
-            Assert.Equal(1, City.getTowerNb(0));
+            Assert.Equal(100000, City.getRessources(0, 0));
         }
 
         [Fact]
