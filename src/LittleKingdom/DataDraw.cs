@@ -124,7 +124,6 @@ namespace LittleKingdom
             }
             else
             {
-                position = new Vector2(0, 0);
                 position = new Vector2(300, 40);
                 DS.DrawTexte(batch, "PAUSE", position, Color.Black, 2);
 
@@ -447,7 +446,7 @@ namespace LittleKingdom
                         if (x != 0 || y != 3)
                         {
                             Vector2 draw = new Vector2(x * 300 + 100, 50 + y * 125);
-                            DS.draw(batch, DS.IHUD[0], new Vector2(draw.X, draw.Y), color, 1f, 0f);
+                            DS.draw(batch, DS.IHUD[0], draw, color, 1f, 0f);
 
                             if (menu.getCurseur().Y == y)
                             {
@@ -674,7 +673,7 @@ namespace LittleKingdom
                     {
                         position = new Vector2(660 - 140, 600 - 80);
                         DS.setRectangle(DS.IBut, 1, 2, 2, 3);
-                        DS.draw(batch, DS.IBut, new Vector2(position.X, position.Y), Color.White, 1.5f, 0f);
+                        DS.draw(batch, DS.IBut, position, Color.White, 1.5f, 0f);
                         DS.DrawTexte(batch, "To start", new Vector2(position.X + 50, position.Y), Color.Black, 1f);
                     }
                 }
@@ -689,7 +688,7 @@ namespace LittleKingdom
                 {
                     Vector2 position0 = new Vector2(100, 100 + i * 40);
                     DS.setRectangle(DS.IHUD[0]);
-                    DS.draw(batch, DS.IHUD[0], new Vector2(position0.X, position0.Y), Color.White, .5f, 0f);
+                    DS.draw(batch, DS.IHUD[0], position0, Color.White, .5f, 0f);
                     Color color1 = Color.Black;
 
                     if (menu.getCurseur().Y == i)
@@ -725,7 +724,7 @@ namespace LittleKingdom
                 for (int y = 0; y < menu.getButtonNb().Y; y++)
                 {
                     Vector2 draw = new Vector2(250, 75 + y * 75);
-                    DS.draw(batch, DS.IHUD[0], new Vector2(draw.X, draw.Y), Color.White, 1f, 0f);
+                    DS.draw(batch, DS.IHUD[0], draw, Color.White, 1f, 0f);
 
                     if (menu.getCurseur().Y == y)
                     {

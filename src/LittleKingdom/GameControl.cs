@@ -382,8 +382,6 @@ namespace LittleKingdom
 
                     else
                     {
-                        G.getMenu();
-
                         Point offset = new Point(0, 0);
 
                         if (checkNewPress(player, "Down")) { offset.Y = 1; }
@@ -525,8 +523,6 @@ namespace LittleKingdom
         internal void checkMenuPress(int player)
         {
             Menu M = G.getMenu();
-
-            int stick_1 = checkNewStick(padNew[player].ThumbSticks.Left.Y, padOld[player].ThumbSticks.Left.Y);
 
             if (!G.isStarted())
             {

@@ -194,7 +194,7 @@ namespace LittleKingdom
             int nb = 0;
             for (int i = 0; i < D.dirNb; i++)
             {
-                Point pos2 = map.getVoisin(new Point(pos.X, pos.Y), i);
+                Point pos2 = map.getVoisin(pos, i);
                 if (ground != -1)
                 {
                     if (this.ground[pos2.X, pos2.Y] == ground)

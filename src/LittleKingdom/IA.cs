@@ -44,7 +44,6 @@ namespace LittleKingdom
             for (int i = 0; i < 2; i ++ )
             {
                 int ressource = D.getCity().getRessources(city, i);
-                int sell_ressource = D.getCity().getRessources(city, i + 1);
 
                 if (ressource > 10000)
                 {
