@@ -61,7 +61,7 @@ namespace LittleKingdom
                     }
                 }
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < cityNb; i++)
             {
                 pos[i] = new Point(-1, -1);
             }

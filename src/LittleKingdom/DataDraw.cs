@@ -396,7 +396,7 @@ namespace LittleKingdom
 
             #region border
             DS.setRectangle(DS.IBorder[0]);
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < D.dirNb; i++)
             {
                 DS.draw(batch, DS.IBorder[i], case_draw, Color.Black, 1f, 0f);
             }
@@ -511,7 +511,7 @@ namespace LittleKingdom
                     DS.setRectangle(DS.IBorder[0]);
                     position = new Vector2(80, 260);
                     DS.draw(batch, DS.IGround[0], position, Color.White, 1.5f, 0f);
-                    for (int i = 0; i < 6; i++)
+                    for (int i = 0; i < D.dirNb; i++)
                     {
                         DS.draw(batch, DS.IBorder[i], position, Color.Crimson, 1.5f, 0f);
                     }
@@ -521,7 +521,7 @@ namespace LittleKingdom
                     position = new Vector2(80, 340);
                     DS.setRectangle(DS.IBorder[0]);
                     DS.draw(batch, DS.IGround[0], position, Color.White, 1.5f, 0f);
-                    for (int i = 0; i < 6; i++)
+                    for (int i = 0; i < D.dirNb; i++)
                     {
                         DS.draw(batch, DS.IBorder[i], position, Color.DarkGoldenrod, 1.5f, 0f);
                     }
@@ -530,7 +530,7 @@ namespace LittleKingdom
                     position = new Vector2(80, 420);
                     DS.setRectangle(DS.IBorder[0]);
                     DS.draw(batch, DS.IGround[0], position, Color.White, 1.5f, 0f);
-                    for (int i = 0; i < 6; i++)
+                    for (int i = 0; i < D.dirNb; i++)
                     {
                         DS.draw(batch, DS.IBorder[i], position, Color.DodgerBlue, 1.5f, 0f);
                     }
@@ -615,7 +615,7 @@ namespace LittleKingdom
                     }
                 }
 
-                for (int j = 0; j < 6; j++)
+                for (int j = 0; j < D.getCity().getCityNb(); j++)
                 {
                     Color cpseudo = Color.Black;
                     if (menu.getCurseur().Y == j)

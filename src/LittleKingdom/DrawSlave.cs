@@ -39,7 +39,7 @@ namespace LittleKingdom
             IOther = new Texture2D[5];
             IHUD = new Texture2D[5];
             IGround = new Texture2D[groundNb];
-            IBorder = new Texture2D[6];
+            IBorder = new Texture2D[D.dirNb];
         }
 
         public void Load(ContentManager content)
@@ -65,7 +65,7 @@ namespace LittleKingdom
             }
             IDeco = content.Load<Texture2D>("ground/deco");
             decoRect = new Point(IDeco.Width / 8, IDeco.Height / 8);
-            for (int a = 0; a < 6; a++)
+            for (int a = 0; a < D.dirNb; a++)
             {
                 IBorder[a] = content.Load<Texture2D>("ground/border" + a);
             }

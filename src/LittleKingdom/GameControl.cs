@@ -619,7 +619,7 @@ namespace LittleKingdom
                         }
                         else
                         {
-                            for (int i = 0; i < 6; i++)
+                            for (int i = 0; i < D.getCity().getCityNb(); i++)
                             {
                                 if (D.isPlaying(i))
                                 {

@@ -47,8 +47,8 @@ namespace LittleKingdom
             deco = new int[G.mapSize.X, G.mapSize.Y];
             camp = new int[G.mapSize.X, G.mapSize.Y];
             path = new int[G.mapSize.X, G.mapSize.Y];
-            influence = new int[G.mapSize.X, G.mapSize.Y,6];
-            voisin = new Point[G.mapSize.X, G.mapSize.Y, 6];
+            influence = new int[G.mapSize.X, G.mapSize.Y, D.getCity().getCityNb()];
+            voisin = new Point[G.mapSize.X, G.mapSize.Y, D.dirNb];
             init();
         }
         /// <summary>
@@ -88,7 +88,7 @@ namespace LittleKingdom
                     voisin[i, j, 4] = new Point(-1, -1);
                     voisin[i, j, 5] = new Point(-1, -1);
 
-                    for (int k = 0; k < 6; k++)
+                    for (int k = 0; k < D.dirNb; k++)
                     {
                         voisin[i, j, k] = new Point(-1, -1);
                         if (k == 0 && j > 0)
@@ -438,7 +438,7 @@ namespace LittleKingdom
             //je compare toute les influences de chaque joueurs, si il est different et superieur à 0,
             //a l'influence du joueur actuel ou supérieur ou égale à celui du joueur actuel, et qu'il est en guerre ou qu' il n'y a
             //personne qui occupe la case, alors il prend la case.
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < D.getCity().getCityNb(); i++)
             {
                 if(actual == -1 || D.getTeam(actual) != D.getTeam(i) || influence[pos.X,pos.Y,actual]==0 || i == actual)
                 {
@@ -490,7 +490,7 @@ namespace LittleKingdom
         internal bool nearRessource(Point pos,int val)
         {
             bool b = false;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < D.dirNb; i++)
             {
                 Point p = getVoisin(pos, i);
                 if (p.X != -1 && deco[p.X,p.Y] == val && ground[p.X,p.Y] != 4)
@@ -503,7 +503,7 @@ namespace LittleKingdom
         internal int getNbNearRessource(Point pos, int val)
         {
             int b = 0;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < D.dirNb; i++)
             {
                 Point p = getVoisin(pos, i);
                 if (p.X != -1 && deco[p.X, p.Y] == val && ground[p.X, p.Y] != 4)

@@ -50,7 +50,7 @@ namespace LittleKingdom
             {
                 buttonNb.X = 2;
                 buttonNb.Y = 6;
-                for (int a = 0; a < 6; a++)
+                for (int a = 0; a < D.getCity().getCityNb(); a++)
                 {
                     if (D.isPlaying(a))
                     {

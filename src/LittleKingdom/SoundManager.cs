@@ -84,11 +84,11 @@ namespace LittleKingdom
 
         internal void chooseMusic()
         {
-            int new_song = D.getRandom().Next(3);
+            int new_song = D.getRandom().Next(musicNb);
 
             while (songNum == new_song)
             {
-                new_song = D.getRandom().Next(3);
+                new_song = D.getRandom().Next(musicNb);
             }
 
             songNum = new_song;
